@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class hatFiller : MonoBehaviour
+{
+    public GameObject gridElement;
+    Vector3 startPos;
+    public int gridX;
+
+    GameObject GameManager;
+
+    int xx;
+    int yy;
+
+    // Use this for initialization
+    void Start()
+    {
+        GameManager = GameObject.Find("GameManager");
+        startPos = gridElement.transform.localPosition;
+
+        int challengeNum = GameManager.GetComponent<GameManager>().Hats.Length;
+
+        Debug.Log(challengeNum);
+        for (int i = 0; i < challengeNum; i++)
+        {
+            if (xx > gridX - 1) { xx = 0; yy++; }
+            GameObject a = Instantiate(gridElement, gridElement.transform.position, gridElement.transform.rotation);
+            a.name = i + "";
+
+            a.transform.parent = transform;
+            float scaleCh = gridElement.transform.localScale.x / a.transform.localScale.x;
+            a.transform.position += new Vector3(xx * 70 * scaleCh, -yy * 70 * scaleCh, 0);
+            a.transform.localScale = gridElement.transform.localScale;
+
+            foreach (Transform child in a.transform)
+            {
+                if (child.name == "skin_ico")
+                {
+                    child.GetComponent<Image>().sprite = GameManager.GetComponent<GameManager>().Hats[i].GetComponent<OnHatIcon>().icon;
+                    
+                }
+            }
+            xx++;
+        }
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class removeRender : MonoBehaviour {
+
+
+    void Awake()
+    {
+        GetComponent<MeshRenderer>().enabled = false;
+    }
+}
