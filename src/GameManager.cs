@@ -326,6 +326,10 @@ public class GameManager : MonoBehaviour {
 
 		timer_hideButton = 0.01f;
 
+		// Counts the finished matches; the third one asks for a rating. Rating saves 99999.
+		PlayerPrefs.SetInt ("RatePlayedGame", PlayerPrefs.GetInt ("RatePlayedGame") + 1);
+		showRate = PlayerPrefs.GetInt ("RatePlayedGame") == 3;
+
 		GameObject.Find ("GameFinished").transform.localPosition = Vector3.zero;
 		Camera.main.GetComponent<CameraMovement> ().SetFieldView (new Vector2 (19, 1));
 		if (!playerDead) {

@@ -31,11 +31,10 @@ public class NameMoveToHero : MonoBehaviour {
 
 	private void NickGen(){
 		string nick = "";
-		string nicks = "玩家35165,玩家5466,玩家9873,玩家1264,玩家7897,玩家4564,玩家9863,玩家1216,玩家1233,玩家4632,玩家7536,玩家2678,玩家1414,玩家3326,玩家1366,玩家8422,玩家9613,玩家1499,";
+		string nicks = "玩家35165,玩家5466,玩家9873,玩家1264,玩家7897,玩家4564,玩家9863,玩家1216,玩家1233,玩家4632,玩家7536,玩家2678,玩家1414,玩家3326,玩家1366,玩家8422,玩家9613,玩家1499";
 
 			// One in five gets a numbered name from 1131 to 98339; others take from the list.
 			int rnd = Random.Range(0,5);
-			// The trailing comma leaves an empty last entry, which can be picked.
 			string[] psevdos = nicks.Split(',');
 			if(rnd == 0){
 				int nbr = Random.Range (1131, 98340);

@@ -40,7 +40,18 @@ namespace IAP
         }
 
         public void InitializePurchasing()
-        { if (!IsInitialized()) { } // 查看是否已经初始化
+        { if (!IsInitialized()) { // 查看是否已经初始化
+                var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+                builder.AddProduct(pgold2000, ProductType.NonConsumable);
+                builder.AddProduct(pgold5000, ProductType.NonConsumable);
+                builder.AddProduct(pgold15000, ProductType.Consumable);
+                builder.AddProduct(pgem20, ProductType.Consumable);
+                builder.AddProduct(pgem50, ProductType.Consumable);
+                builder.AddProduct(pgem500, ProductType.Consumable);
+                builder.AddProduct(pgem5000, ProductType.Consumable);
+                builder.AddProduct(pNoAds, ProductType.NonConsumable);
+                UnityPurchasing.Initialize(this, builder);
+            }
         }
 
         // 查看是否初始化 (controller and extension provider)
