@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The hero that the player and every bot play. The prefab holds it disabled; GameManager enables
@@ -89,7 +90,7 @@ public class Controll : MonoBehaviour {
 	}
 
 	GameObject[] Rivals () {
-		System.Collections.Generic.List<GameObject> heroes = new System.Collections.Generic.List<GameObject> ();
+		List<GameObject> heroes = new List<GameObject> ();
 		heroes.AddRange (GameObject.FindGameObjectsWithTag ("Player"));
 		heroes.AddRange (GameObject.FindGameObjectsWithTag ("Enemy"));
 		heroes.RemoveAll (h => h == gameObject || !h.GetComponent<Controll> ());

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -12,6 +16,27 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly StringWriter log = new StringWriter ();
 	readonly TextWriter console = Console.Out;
+
+	/// <summary>The web proxy of every test, so that none reaches outside: a listener on this machine that answers only while online is set.</summary>
+	static readonly TcpListener proxy = new TcpListener (IPAddress.Loopback, 0);
+	protected static volatile bool online;
+
+	static GameTest ()
+	{
+		proxy.Start ();
+		Environment.SetEnvironmentVariable ("http_proxy", "http://localhost:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
+		new Thread (() => {
+			while (true) {
+				using (TcpClient client = proxy.AcceptTcpClient ()) {
+					if (!online) continue;
+					NetworkStream stream = client.GetStream ();
+					stream.ReadAtLeast (new byte [4096], 1, false);
+					byte[] reply = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 5\r\nConnection: close\r\n\r\nhello");
+					stream.Write (reply, 0, reply.Length);
+				}
+			}
+		}) { IsBackground = true }.Start ();
+	}
 
 	protected GameTest ()
 	{
@@ -38,5 +63,10 @@ public abstract class GameTest : IDisposable
 	protected static int Pref (string key) { return PlayerPrefs.GetInt (key); }
 	protected static string Scene { get { return Engine.scenes [Engine.sceneIndex].name; } }
 	protected static GameManager Manager { get { return Obj ("GameManager").GetComponent<GameManager> (); } }
+	protected static int Locks (string screen)
+	{
+		return Obj (screen).transform.Cast<Transform> ().Count (b => b.Cast<Transform> ().Any (t => t.name == "lock"));
+	}
+
 	protected static Controll Player { get { return Manager.PlayerCharacter.GetComponent<Controll> (); } }
 }

@@ -5,11 +5,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static int Locks (string screen)
-	{
-		return Obj (screen).transform.Cast<Transform> ().Count (b => b.Cast<Transform> ().Any (t => t.name == "lock"));
-	}
-
 	[Fact]
 	public void FirstStartShowsTheStartingGoldAndAGeneratedNickname ()
 	{
