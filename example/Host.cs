@@ -38,8 +38,8 @@ public static class Host
 			case "quit": return false;
 			default: Console.WriteLine (Help); break;
 			}
-		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException) {
-			Console.WriteLine ("? " + line + " (" + Help + ")");
+		} catch (Exception e) {
+			Console.WriteLine ("? " + line + ": " + e.Message);
 		}
 		return true;
 	}

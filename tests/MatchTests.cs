@@ -84,8 +84,11 @@ public class MatchTests : GameTest
 		Run ("load 1", "wait 7.2");
 		GameObject box = Object.Instantiate (Manager.BoxAir, Player.transform.position + new Vector3 (3, 0, 0), Quaternion.identity);
 		box.GetComponent<BoxAir> ().SetItem (1);
+		Run ("wait 0.05");
+		Assert.Contains (Obj ("miniMap").transform.Cast<Transform> (), p => p.GetComponent<miniMapPic> ().target == box);
 		Run ("hold 1000 360 0.5");
 		Assert.False (box);
+		Assert.All (Obj ("miniMap").transform.Cast<Transform> (), p => Assert.True (p.GetComponent<miniMapPic> ().target));
 		Assert.True (Player.iAttack > 19);
 		Assert.Equal ("axeInHand(Clone)", Player.weapon.transform.Cast<Transform> ().Single ().name);
 	}
