@@ -32,7 +32,7 @@ public static class Host
 			case "click": Mouse (w [1], w [2], 1); break;
 			case "hold": Mouse (w [1], w [2], Count (w [3])); break;
 			case "wait": Frames (Count (w [1])); break;
-			case "show": Show (w [1]); break;
+			case "show": Show (string.Join (" ", w.Skip (1))); break;
 			case "prefs": foreach (var p in PlayerPrefs.values) Console.WriteLine (p.Key + " = " + p.Value); break;
 			case "load": Application.LoadLevel (w [1]); Frames (2); break;
 			case "quit": return false;

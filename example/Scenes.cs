@@ -146,6 +146,7 @@ public static class Scenes
 		translateLanguages play = Label ("t_play", main, "PLAY").gameObject.AddComponent<translateLanguages> ();
 		play.canvass = true;
 		play.rus = "В БОЙ*ИГРАТЬ\\nСЕЙЧАС";
+		play.Oman = play.France = play.Vietnam = play.Brazil = "";
 		foreach (string b in new[] { "b_reward200", "b_rewardSpeed", "b_rewardKiller" }) Obj (b, main).AddComponent<OnRewardButtons> ();
 		Obj ("b_newSkin", main).AddComponent<ButtonClickEffect> ();
 

@@ -65,6 +65,7 @@ public class Controll : MonoBehaviour {
 				iAttack = 0;
 				killCountRow = 0;
 				Destroy (weaponSkin);
+				gm.NewItem (Random.Range (0, 4));
 			}
 		}
 		// The weapon strikes when the slash is ready: its trigger is enabled then.

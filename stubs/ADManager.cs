@@ -1,5 +1,5 @@
 // Stand-in for the ad SDK (ADManager): no ad is shown, each call writes a line, and a rewarded
-// video plays to its end at once, so its reward is paid.
+// video plays to its end at once, so its reward is paid; the game centre calls back at once.
 using System;
 using UnityEngine;
 
@@ -20,5 +20,9 @@ public class ADManager
 	public void more () { Debug.Log ("ADManager: more games"); }
 	public void yizc () { Debug.Log ("ADManager: privacy policy"); }
 	public void exitGame () { Debug.Log ("ADManager: exit game"); }
-	public void enterVivoGameCenter (Action callback) { Debug.Log ("ADManager: game center"); }
+	public void enterVivoGameCenter (Action callback)
+	{
+		Debug.Log ("ADManager: game center");
+		callback ();
+	}
 }

@@ -54,7 +54,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random (0);
+		static System.Random random = new System.Random ((int)DateTime.Now.Ticks);
 		public static void InitState (int seed) { random = new System.Random (seed); }
 		public static int Range (int min, int max) { return max > min ? random.Next (min, max) : min; }
 		public static float Range (float min, float max) { return min + (float)random.NextDouble () * (max - min); }

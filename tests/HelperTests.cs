@@ -58,13 +58,16 @@ public class HelperTests : GameTest
 	}
 
 	[Fact]
-	public void RussianSystemShowsTheRussianTextOnSeparateLines ()
+	public void RussianSystemShowsTheRussianTextOnSeparateLinesAndFrenchKeepsPlay ()
 	{
 		string lang = Environment.GetEnvironmentVariable ("LANG");
 		Environment.SetEnvironmentVariable ("LANG", "ru_RU.UTF-8");
 		Run ("load MainMenu");
-		Environment.SetEnvironmentVariable ("LANG", lang);
 		Assert.Equal ("В БОЙ\nИГРАТЬ\nСЕЙЧАС", Text ("mainScreen/t_play"));
+		Environment.SetEnvironmentVariable ("LANG", "fr_FR.UTF-8");
+		Run ("load MainMenu");
+		Environment.SetEnvironmentVariable ("LANG", lang);
+		Assert.Equal ("PLAY", Text ("mainScreen/t_play"));
 	}
 
 	[Fact]

@@ -76,6 +76,19 @@ public class MatchTests : GameTest
 		Assert.Equal ("hammer(Clone)", boxes [0].transform.Cast<Transform> ().Single ().name);
 	}
 
+	[Fact]
+	public void WeaponWhoseTimeRunsOutGoesBackToTheAreaInACrate ()
+	{
+		Run ("load 1", "wait 7.2");
+		foreach (GameObject box in GameObject.FindGameObjectsWithTag ("Box")) Object.Destroy (box);
+		Run ("wait 0.05");
+		Player.iAttack = 0.01f;
+		Run ("wait 0.05");
+		Assert.Equal (0, Player.iAttack);
+		BoxAir weapon = GameObject.FindGameObjectsWithTag ("Box").Select (b => b.GetComponent<BoxAir> ()).Single (b => b.item < 4);
+		Assert.True (Mathf (weapon.transform.position.x) <= 3 && Mathf (weapon.transform.position.z) <= 3);
+	}
+
 	static float Mathf (float v) { return System.Math.Abs (v); }
 
 	[Fact]
