@@ -63,10 +63,11 @@ public class HelperTests : GameTest
 		string lang = Environment.GetEnvironmentVariable ("LANG");
 		Environment.SetEnvironmentVariable ("LANG", "ru_RU.UTF-8");
 		Run ("load MainMenu");
-		Assert.Equal ("В БОЙ\nИГРАТЬ\nСЕЙЧАС", Text ("mainScreen/t_play"));
+		string russian = Text ("mainScreen/t_play");
 		Environment.SetEnvironmentVariable ("LANG", "fr_FR.UTF-8");
 		Run ("load MainMenu");
 		Environment.SetEnvironmentVariable ("LANG", lang);
+		Assert.Equal ("В БОЙ\nИГРАТЬ\nСЕЙЧАС", russian);
 		Assert.Equal ("PLAY", Text ("mainScreen/t_play"));
 	}
 
