@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Threading;
 using System.Net;  // иначе не работает HttpStatusCode
 
 
@@ -58,24 +59,26 @@ public class CheckInternet : MonoBehaviour {
 		if(timer < 0)
 		{
 			timer = 50;
-			// This request blocks the main thread until it completes or fails.
-			string html = GetHtmlFromUri("http://google.com");  // GetHtmlFromUri от http://google.com и получить возможный ответ
-			if(html == "")
-			{
-				InternetStatus = false;
-			}
-			else
-			{
-				// Both branches set true, so any non-empty reply means online.
-				if(!html.Contains("schema.org/WebPage"))  // Содержит ли ответ специального знака
+			// The request runs on a thread of its own, so a slow network doesn't hold up the game.
+			new Thread (delegate () {
+				string html = GetHtmlFromUri("http://google.com");  // GetHtmlFromUri от http://google.com и получить возможный ответ
+				if(html == "")
 				{
-					InternetStatus = true;
+					InternetStatus = false;
 				}
 				else
 				{
-					InternetStatus = true;
+					// A reply without the marker is another page (a captive portal, say): offline.
+					if(!html.Contains("schema.org/WebPage"))  // Содержит ли ответ специального знака
+					{
+						InternetStatus = false;
+					}
+					else
+					{
+						InternetStatus = true;
+					}
 				}
-			}
+			}) { IsBackground = true }.Start ();
 
 		}
 	}

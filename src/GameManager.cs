@@ -115,12 +115,15 @@ public class GameManager : MonoBehaviour {
 	void Start () 
 	{
 		GameObject[] respawnPositions = GameObject.FindGameObjectsWithTag ("Respawn");
-		// Counted after Awake destroyed the player's point, so the maximum is the number of bots
-		// that can still spawn.
+		// Awake's Destroy of the player's point takes effect at the end of this first frame, so
+		// the point is still counted: the maximum is every player, the player included.
 		countPlayersMax = respawnPositions.Length;
 
 		if (!inMenu) {
 			itemTimer = 2;
+
+			// The first bot waits past the first frame, when the player's point is gone.
+			respTimer = Random.Range (0.05f, 0.31f);
 
 			timeRestart = 4;
 

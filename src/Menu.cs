@@ -320,18 +320,18 @@ public class Menu : MonoBehaviour
 		int chGold = PlayerPrefs.GetInt ("Gold");
 		GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 		if (PlayerPrefs.GetInt ("Gold") >= 600) {
-				PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold")-600);
-				RefreshGold ();
 				int skinsCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Skins.Length;
 				// Up to 99 random draws for a still locked skin; setting i to 200 ends the loop
-				// after a hit. Gold is already taken, so if every draw lands on an owned skin
-				// nothing unlocks.
+				// after a hit. Gold is taken only on a hit, so if every draw lands on an owned
+				// skin the gold stays.
 				for (int i = 1; i < 100; i++) {
 						// Index 0 is never drawn; both bounds exclude the last slot's successor,
 						// so draws cover 1 to Length-1.
 						int randomSkin = Random.Range (1, skinsCount);
 						if (PlayerPrefs.GetInt ("Skin" + randomSkin) == 0) {
 								i = 200;
+								PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold")-600);
+								RefreshGold ();
 								PlayerPrefs.SetInt ("Skin" + randomSkin, 1);
 
 								MetricaSkinUnlock("hero",randomSkin,1);
@@ -414,15 +414,15 @@ public class Menu : MonoBehaviour
 		int chGold = PlayerPrefs.GetInt ("Gold");
 			GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 			if (PlayerPrefs.GetInt ("Gold") >= 1200) {
-				PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold")-1200);
-				RefreshGold ();
 				int skinHatCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Hats.Length;
 				for (int i = 1; i < 100; i++) {
 					// Same retry scheme as skins: 99 draws over indexes 1 to Length-1, gold
-					// deducted before drawing.
+					// deducted only on a hit.
 					int randomHat = Random.Range (1, skinHatCount);
 					if (PlayerPrefs.GetInt ("Hat" + randomHat) == 0) {
 						i = 200;
+						PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold")-1200);
+						RefreshGold ();
 						PlayerPrefs.SetInt ("Hat" + randomHat, 1);
 
 						MetricaSkinUnlock("hat",randomHat,1);

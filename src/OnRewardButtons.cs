@@ -11,7 +11,7 @@ public class OnRewardButtons : MonoBehaviour
 
         transform.Translate(Vector3.up * 9999);
         ADS = GameObject.Find("ADS");
-        if (ADS == null) { Destroy(this);}
+        if (ADS == null) { enabled = false; Destroy(this);}
 	}
 	// Update is called once per frame
 	void Update()

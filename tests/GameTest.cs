@@ -17,9 +17,10 @@ public abstract class GameTest : IDisposable
 	protected readonly StringWriter log = new StringWriter ();
 	readonly TextWriter console = Console.Out;
 
-	/// <summary>The web proxy of every test, so that none reaches outside: a listener on this machine that answers only while online is set.</summary>
+	/// <summary>The web proxy of every test, so that none reaches outside: a listener on this machine that answers only while online is set, after answerDelay ms.</summary>
 	static readonly TcpListener proxy = new TcpListener (IPAddress.Loopback, 0);
 	protected static volatile bool online;
+	protected static volatile int answerDelay;
 
 	static GameTest ()
 	{
@@ -27,13 +28,18 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable ("http_proxy", "http://localhost:" + ((IPEndPoint)proxy.LocalEndpoint).Port);
 		new Thread (() => {
 			while (true) {
-				using (TcpClient client = proxy.AcceptTcpClient ()) {
-					if (!online) continue;
-					NetworkStream stream = client.GetStream ();
-					stream.ReadAtLeast (new byte [4096], 1, false);
-					byte[] reply = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 5\r\nConnection: close\r\n\r\nhello");
-					stream.Write (reply, 0, reply.Length);
-				}
+				TcpClient accepted = proxy.AcceptTcpClient ();
+				// Each on its own thread, so that a slow answer holds up no other poll.
+				new Thread (() => {
+					using (TcpClient client = accepted) {
+						if (!online) return;
+						NetworkStream stream = client.GetStream ();
+						stream.ReadAtLeast (new byte [4096], 1, false);
+						Thread.Sleep (answerDelay);
+						byte[] reply = System.Text.Encoding.ASCII.GetBytes ("HTTP/1.1 200 OK\r\nContent-Length: 43\r\nConnection: close\r\n\r\n<html itemtype=\"http://schema.org/WebPage\">");
+						stream.Write (reply, 0, reply.Length);
+					}
+				}) { IsBackground = true }.Start ();
 			}
 		}) { IsBackground = true }.Start ();
 	}

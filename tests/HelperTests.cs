@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
@@ -10,11 +12,16 @@ public class HelperTests : GameTest
 	public void CheckInternetIsOnlineWhenTheProxyAnswersAndOfflineWhenItDoesNot ()
 	{
 		online = true;
-		Run ("load MainMenu");
-		Assert.True (Obj ("Internet").GetComponent<CheckInternet> ().InternetStatus);
+		answerDelay = 3000;
+		Stopwatch watch = Stopwatch.StartNew ();
+		Run ("load MainMenu", "wait 1");
+		Assert.True (watch.ElapsedMilliseconds < 2500, "the poll held up the game");
+		CheckInternet check = Obj ("Internet").GetComponent<CheckInternet> ();
+		Assert.True (SpinWait.SpinUntil (() => check.InternetStatus, 10000));
+		answerDelay = 0;
 		online = false;
 		Run ("wait 51");
-		Assert.False (Obj ("Internet").GetComponent<CheckInternet> ().InternetStatus);
+		Assert.True (SpinWait.SpinUntil (() => !check.InternetStatus, 10000));
 	}
 
 	[Fact]

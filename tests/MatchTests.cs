@@ -39,6 +39,18 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void NoBotSpawnsOnThePlayersPoint ()
+	{
+		Application.LoadLevel ("1");
+		Engine.Frame ();
+		// Only the player's point stays tagged; Awake's Destroy of it takes effect after the first frame.
+		string spot = (Manager.PlayerCharacter.transform.position + new Vector3 (0, 0.2f, 0)).ToString ();
+		foreach (GameObject point in GameObject.FindGameObjectsWithTag ("Respawn").Where (p => p.transform.position.ToString () != spot)) point.tag = "Untagged";
+		Run ("wait 1");
+		Assert.Single (GameObject.FindGameObjectsWithTag ("Player"));
+	}
+
+	[Fact]
 	public void UnarmedOrUnreadyHeroKillsNobodyAndNoHeroKillsItself ()
 	{
 		Run ("load 1", "wait 7.2");

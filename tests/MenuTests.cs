@@ -113,5 +113,8 @@ public class MenuTests : GameTest
 		Assert.Equal (0, Locks ("skinScreen") + Locks ("hatScreen"));
 		Assert.Equal (9999, Obj ("b_unlockSkin").transform.position.y);
 		Assert.Equal (9999, Obj ("b_unlockHat").transform.position.y);
+		PlayerPrefs.SetInt ("Gold", 1800);
+		Run ("tap MenuManager ButtonUnlockSkin", "tap MenuManager ButtonUnlockHat");
+		Assert.Equal (1800, Pref ("Gold"));
 	}
 }
