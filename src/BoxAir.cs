@@ -16,7 +16,7 @@ public class BoxAir : MonoBehaviour {
 
 	public void SetItem (int num) {
 		item = num;
-		GameObject i = (GameObject)Instantiate (GameObject.Find ("GameManager").GetComponent<GameManager> ().Items [num], transform.position, transform.rotation);
+		GameObject i = Instantiate (GameObject.Find ("GameManager").GetComponent<GameManager> ().Items [num], transform.position, transform.rotation);
 		i.transform.parent = transform;
 	}
 

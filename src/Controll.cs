@@ -37,7 +37,7 @@ public class Controll : MonoBehaviour {
 
 	void WearHat () {
 		int hat = Bot ? Random.Range (0, gm.Hats.Length) : PlayerPrefs.GetInt ("CurHat");
-		GameObject h = (GameObject)Instantiate (gm.Hats [hat], transform.position + Vector3.up, transform.rotation);
+		GameObject h = Instantiate (gm.Hats [hat], transform.position + Vector3.up, transform.rotation);
 		h.transform.parent = transform;
 	}
 
@@ -114,7 +114,7 @@ public class Controll : MonoBehaviour {
 	public void TakeItem (int num) {
 		if (num < 4) {
 			Destroy (weaponSkin);
-			weaponSkin = (GameObject)Instantiate (gm.WeaponSkins [num], weapon.transform.position, weapon.transform.rotation);
+			weaponSkin = Instantiate (gm.WeaponSkins [num], weapon.transform.position, weapon.transform.rotation);
 			weaponSkin.transform.parent = weapon.transform;
 			iAttack = iAttackMax + bonusKillerTime;
 			bonusKillerTime = 0;

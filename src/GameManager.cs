@@ -86,13 +86,12 @@ public class GameManager : MonoBehaviour {
 
 			if (respawnPositions.Length != 0) {
 				int randPosition = Random.Range (0, respawnPositions.Length);
-				GameObject tmpObj = (GameObject)Instantiate (
+				PlayerCharacter = Instantiate (
 					                    Skins [PlayerPrefs.GetInt ("CurSkin")],
 					                    respawnPositions [randPosition].transform.position - new Vector3 (0, 0.2f, 0),
 					                    transform.rotation);
-				PlayerCharacter = tmpObj;
 
-				Camera.main.GetComponent<CameraMovement> ().hero = tmpObj;
+				Camera.main.GetComponent<CameraMovement> ().hero = PlayerCharacter;
 
 				Destroy (respawnPositions [randPosition]);
 			} else {
@@ -446,7 +445,7 @@ public class GameManager : MonoBehaviour {
 			float rand_z = Random.Range (respawnPositions [randPosition].transform.position.z - respawnPositions [randPosition].transform.localScale.z / 2, 
 				respawnPositions [randPosition].transform.position.z + respawnPositions [randPosition].transform.localScale.z / 2);
 			
-			GameObject tmpObj = (GameObject)Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
+			GameObject tmpObj = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
 			// For an owed starting weapon the crate goes to the player and grants a 7 s bonus. In
 			// that mode a non-weapon num creates an empty crate.
 			if (PlayerPrefs.GetInt ("WeaponStart") == 1) {
@@ -467,7 +466,7 @@ public class GameManager : MonoBehaviour {
 					rand_z = Random.Range (respawnPositions [randPosition].transform.position.z - respawnPositions [randPosition].transform.localScale.z / 2, 
 						respawnPositions [randPosition].transform.position.z + respawnPositions [randPosition].transform.localScale.z / 2);
 
-					tmpObj = (GameObject)Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
+					tmpObj = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
 					tmpObj.GetComponent<BoxAir> ().SetItem (Random.Range (4, Items.Length));
 				}
 			}
@@ -481,7 +480,7 @@ public class GameManager : MonoBehaviour {
 
 		if (respawnPositions.Length != 0) {
 			GameObject.Find ("s_createPlayer").GetComponent<AudioSource> ().Play ();
-			GameObject tmpObj = (GameObject)Instantiate (Skins [Random.Range (0, Skins.Length)], 
+			GameObject tmpObj = Instantiate (Skins [Random.Range (0, Skins.Length)], 
 				                    respawnPositions [randPosition].transform.position - new Vector3 (0, 0.2f, 0),
 				                    transform.rotation);
 			tmpObj.GetComponent<Controll> ().Bot = true;

@@ -317,7 +317,6 @@ public class Menu : MonoBehaviour
 	/// Разблокировка рандома скина
 	/// </summary>
 	public void ButtonUnlockSkin(){
-		int chGold = PlayerPrefs.GetInt ("Gold");
 		GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 		if (PlayerPrefs.GetInt ("Gold") >= 600) {
 				int skinsCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Skins.Length;
@@ -411,7 +410,6 @@ public class Menu : MonoBehaviour
 	/// Разблокировка рандома hat
 	/// </summary>
 	public void ButtonUnlockHat(){
-		int chGold = PlayerPrefs.GetInt ("Gold");
 			GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 			if (PlayerPrefs.GetInt ("Gold") >= 1200) {
 				int skinHatCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Hats.Length;

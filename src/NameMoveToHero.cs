@@ -8,7 +8,7 @@ public class NameMoveToHero : MonoBehaviour {
 	float timer;
 
 	void Awake () {
-		hero = transform.parent.transform.gameObject;
+		hero = transform.parent.gameObject;
 		NickGen ();
 	}
 

@@ -9,8 +9,8 @@ public class RefreshSlash : MonoBehaviour {
 	GameObject par;
 
 	void Awake(){
-		hero = transform.parent.transform.parent.transform.gameObject;	
-		par = transform.parent.transform.gameObject;
+		hero = transform.parent.parent.gameObject;	
+		par = transform.parent.gameObject;
 	}
 
 

@@ -43,7 +43,7 @@ public class SkinPlace : MonoBehaviour {
 			Destroy(child.gameObject);
 		}
 
-		GameObject currSkin = (GameObject)Instantiate (skins [num], transform.position, transform.rotation); 
+		GameObject currSkin = Instantiate (skins [num], transform.position, transform.rotation); 
 
 
 		// Strips in-game parts from the preview copy before parenting it here.
