@@ -12,13 +12,13 @@ namespace IAP
 
         private bool startBuy = false;
 
-        public const string pgold2000   = "buyallskins";
-        public const string pgold5000   = "buyallhats";
-        public const string pgold15000  = "coins200k";
-        public const string pgem20      = "gem120";
-        public const string pgem50      = "gem500";
-        public const string pgem500     = "gem1500";
-        public const string pgem5000    = "gem5000";
+        public const string pAllSkins   = "buyallskins";
+        public const string pAllHats    = "buyallhats";
+        public const string pCoins200k  = "coins200k";
+        public const string pGem120     = "gem120";
+        public const string pGem500     = "gem500";
+        public const string pGem1500    = "gem1500";
+        public const string pGem5000    = "gem5000";
 
         public const string pNoAds      = "gp_no_ads";
 
@@ -42,13 +42,13 @@ namespace IAP
         public void InitializePurchasing()
         { if (!IsInitialized()) { // 查看是否已经初始化
                 var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-                builder.AddProduct(pgold2000, ProductType.NonConsumable);
-                builder.AddProduct(pgold5000, ProductType.NonConsumable);
-                builder.AddProduct(pgold15000, ProductType.Consumable);
-                builder.AddProduct(pgem20, ProductType.Consumable);
-                builder.AddProduct(pgem50, ProductType.Consumable);
-                builder.AddProduct(pgem500, ProductType.Consumable);
-                builder.AddProduct(pgem5000, ProductType.Consumable);
+                builder.AddProduct(pAllSkins, ProductType.NonConsumable);
+                builder.AddProduct(pAllHats, ProductType.NonConsumable);
+                builder.AddProduct(pCoins200k, ProductType.Consumable);
+                builder.AddProduct(pGem120, ProductType.Consumable);
+                builder.AddProduct(pGem500, ProductType.Consumable);
+                builder.AddProduct(pGem1500, ProductType.Consumable);
+                builder.AddProduct(pGem5000, ProductType.Consumable);
                 builder.AddProduct(pNoAds, ProductType.NonConsumable);
                 UnityPurchasing.Initialize(this, builder);
             }
@@ -132,27 +132,27 @@ namespace IAP
         public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
         {
             Debug.Log (string.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            if (string.Equals(args.purchasedProduct.definition.id, pgold2000, StringComparison.Ordinal))
+            if (string.Equals(args.purchasedProduct.definition.id, pAllSkins, StringComparison.Ordinal))
             {
                 GameObject.Find("MenuManager").GetComponent<Menu>().UnlockAllSkins();
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgold5000, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pAllHats, StringComparison.Ordinal))
             {
                 GameObject.Find("MenuManager").GetComponent<Menu>().UnlockAllHats();
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgold15000, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pCoins200k, StringComparison.Ordinal))
             {
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgem20, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pGem120, StringComparison.Ordinal))
             {
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgem50, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pGem500, StringComparison.Ordinal))
             {
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgem500, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pGem1500, StringComparison.Ordinal))
             {
             }
-            else if (string.Equals(args.purchasedProduct.definition.id, pgem5000, StringComparison.Ordinal))
+            else if (string.Equals(args.purchasedProduct.definition.id, pGem5000, StringComparison.Ordinal))
             {
             }
             // 去广告
