@@ -412,11 +412,11 @@ public class Menu : MonoBehaviour
 	public void ButtonUnlockHat(){
 			GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 			if (PlayerPrefs.GetInt ("Gold") >= 1200) {
-				int skinHatCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Hats.Length;
+				int hatsCount = GameObject.Find ("GameManager").GetComponent<GameManager> ().Hats.Length;
 				for (int i = 1; i < 100; i++) {
 					// Same retry scheme as skins: 99 draws over indexes 1 to Length-1, gold
 					// deducted only on a hit.
-					int randomHat = Random.Range (1, skinHatCount);
+					int randomHat = Random.Range (1, hatsCount);
 					if (PlayerPrefs.GetInt ("Hat" + randomHat) == 0) {
 						i = 200;
 						PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold")-1200);

@@ -20,10 +20,10 @@ public class RefreshKiller : MonoBehaviour {
 	void Update () {
 		if (hero.GetComponent<Controll> ()) {
 
-				float ad = hero.GetComponent<Controll> ().iAttackMax;
+				float max = hero.GetComponent<Controll> ().iAttackMax;
 				// A zero max would divide by zero, so the meter is left untouched then.
-				if (ad > 0) {
-						float x = hero.GetComponent<Controll> ().iAttack * (1.0f / ad);
+				if (max > 0) {
+						float x = hero.GetComponent<Controll> ().iAttack * (1.0f / max);
 						transform.localScale = new Vector3 (0.01f + x, 1, 1);
 						// Parked at 999 when empty; the 0.01 keeps the bar from collapsing to zero
 						// width.

@@ -19,9 +19,9 @@ public class SkinPlace : MonoBehaviour {
 	public void RefreshSkin(GameObject btn){
 		GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
 		// Button names must be plain integers matching indexes into Skins, else Parse throws.
-		int str = int.Parse (btn.name);
-		PlayerPrefs.SetInt ("CurSkin", str);
-		PlaceSkin (str);
+		int skin = int.Parse (btn.name);
+		PlayerPrefs.SetInt ("CurSkin", skin);
+		PlaceSkin (skin);
 	}
 
 	/// <summary>
@@ -30,8 +30,8 @@ public class SkinPlace : MonoBehaviour {
 	/// </summary>
 	public void RefreshSkinHat(GameObject btn){
 		GameObject.Find ("s_click").GetComponent<AudioSource> ().Play ();
-		int str = int.Parse (btn.name);
-		PlayerPrefs.SetInt ("CurHat", str);
+		int hat = int.Parse (btn.name);
+		PlayerPrefs.SetInt ("CurHat", hat);
 		PlaceSkin (PlayerPrefs.GetInt ("CurSkin"));
 	}
 

@@ -18,10 +18,10 @@ public class hatFiller : MonoBehaviour
         GameManager = GameObject.Find("GameManager");
         startPos = gridElement.transform.localPosition;
 
-        int challengeNum = GameManager.GetComponent<GameManager>().Hats.Length;
+        int hatsCount = GameManager.GetComponent<GameManager>().Hats.Length;
 
-        Debug.Log(challengeNum);
-        for (int i = 0; i < challengeNum; i++)
+        Debug.Log(hatsCount);
+        for (int i = 0; i < hatsCount; i++)
         {
             if (xx > gridX - 1) { xx = 0; yy++; }
             GameObject a = Instantiate(gridElement, gridElement.transform.position, gridElement.transform.rotation);

@@ -9,7 +9,7 @@ public class placePlaneMenu : MonoBehaviour
         transform.Translate(Vector3.right * 99999);
     }
 
-    public void SetPlayerText(int place, string nickname, int 击杀, bool bot)
+    public void SetPlayerText(int place, string nickname, int kills, bool bot)
     {
         transform.Translate(-Vector3.right * 99999);
 
@@ -25,7 +25,7 @@ public class placePlaneMenu : MonoBehaviour
             }
             if (child.name == "t_playerKills")
             {
-                child.GetComponent<Text>().text = "" + 击杀;
+                child.GetComponent<Text>().text = "" + kills;
             }
         }
         if (!bot)

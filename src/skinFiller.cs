@@ -18,10 +18,10 @@ public class skinFiller : MonoBehaviour
         GameManager = GameObject.Find("GameManager");
         startPos = gridElement.transform.localPosition;
 
-        int challengeNum = GameManager.GetComponent<GameManager>().Skins.Length;
+        int skinsCount = GameManager.GetComponent<GameManager>().Skins.Length;
 
-        Debug.Log(challengeNum);
-        for (int i = 0; i < challengeNum; i++)
+        Debug.Log(skinsCount);
+        for (int i = 0; i < skinsCount; i++)
         {
             if (xx > gridX - 1) { xx = 0; yy++; }
             GameObject a = Instantiate(gridElement, gridElement.transform.position, gridElement.transform.rotation);
