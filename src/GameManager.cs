@@ -445,19 +445,19 @@ public class GameManager : MonoBehaviour {
 			float rand_z = Random.Range (respawnPositions [randPosition].transform.position.z - respawnPositions [randPosition].transform.localScale.z / 2, 
 				respawnPositions [randPosition].transform.position.z + respawnPositions [randPosition].transform.localScale.z / 2);
 			
-			GameObject tmpObj = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
+			GameObject crate = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
 			// For an owed starting weapon the crate goes to the player and grants a 7 s bonus. In
 			// that mode a non-weapon num creates an empty crate.
 			if (PlayerPrefs.GetInt ("WeaponStart") == 1) {
 				if (num < 4) {
-					tmpObj.transform.position = PlayerCharacter.transform.position;
+					crate.transform.position = PlayerCharacter.transform.position;
 					PlayerCharacter.GetComponent<Controll> ().bonusKillerTime = 7;
 					PlayerPrefs.SetInt ("WeaponStart", 2);
-					tmpObj.GetComponent<BoxAir> ().SetItem (num);
+					crate.GetComponent<BoxAir> ().SetItem (num);
 				}
 			} else {
 				
-				tmpObj.GetComponent<BoxAir> ().SetItem (num);
+				crate.GetComponent<BoxAir> ().SetItem (num);
 
 				// Each weapon crate comes with an extra random non-weapon crate.
 				if (num < 4) {
@@ -466,8 +466,8 @@ public class GameManager : MonoBehaviour {
 					rand_z = Random.Range (respawnPositions [randPosition].transform.position.z - respawnPositions [randPosition].transform.localScale.z / 2, 
 						respawnPositions [randPosition].transform.position.z + respawnPositions [randPosition].transform.localScale.z / 2);
 
-					tmpObj = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
-					tmpObj.GetComponent<BoxAir> ().SetItem (Random.Range (4, Items.Length));
+					crate = Instantiate (BoxAir, new Vector3 (rand_x, 0, rand_z), transform.rotation);
+					crate.GetComponent<BoxAir> ().SetItem (Random.Range (4, Items.Length));
 				}
 			}
 		}
@@ -480,10 +480,10 @@ public class GameManager : MonoBehaviour {
 
 		if (respawnPositions.Length != 0) {
 			GameObject.Find ("s_createPlayer").GetComponent<AudioSource> ().Play ();
-			GameObject tmpObj = Instantiate (Skins [Random.Range (0, Skins.Length)], 
+			GameObject bot = Instantiate (Skins [Random.Range (0, Skins.Length)], 
 				                    respawnPositions [randPosition].transform.position - new Vector3 (0, 0.2f, 0),
 				                    transform.rotation);
-			tmpObj.GetComponent<Controll> ().Bot = true;
+			bot.GetComponent<Controll> ().Bot = true;
 			totalPlayers++;
 			// Untagged before Destroy because Destroy is deferred, and the count below must not
 			// see this point in the same frame.
